@@ -435,7 +435,7 @@ namespace ZENLEREX.Client.Cwzz
 				case "SysHelpButton":
 					// Help is raised by simulating F1, so it goes through the same handler as the
 					// keyboard shortcut.
-					System.Windows.Forms.SendKeys.Send("{F1}");
+					this.OnKeyDown(new KeyEventArgs(Keys.F1));
 					break;
                 
                 case "ExitButton":
@@ -506,9 +506,8 @@ namespace ZENLEREX.Client.Cwzz
 				if(ErrorCode=="206")
 				{
 					// Only the update path sets ErrorCode. A duplicate on the insert path
-					// therefore does not move the cursor. Cols[""] looks up a column by an empty
-					// name.
-					this.gridInputAddRow.Col=this.gridInputAddRow.Cols[""].Index;
+					// therefore does not move the cursor. AccCode is the column that must be unique.
+					this.gridInputAddRow.Col=this.gridInputAddRow.Cols["AccCode"].Index;
 					ErrorCode="";
 				}
 			}
