@@ -117,6 +117,13 @@ namespace C1.Win.C1FlexGrid
 			return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
 		}
 
+		// 释放时清除行列不算改变当前单元格
+		protected override void Dispose(bool disposing)
+		{
+			BeforeRowColChange = null;
+			base.Dispose(disposing);
+		}
+
 		protected override void OnCellValueChanged(DataGridViewCellEventArgs e)
 		{
 			base.OnCellValueChanged(e);

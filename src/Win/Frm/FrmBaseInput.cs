@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Data;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
 using System.IO;
 using System.Windows.Forms;
@@ -91,17 +92,20 @@ namespace ZENLEREX.Win.Frm
 			document.BeginPrint += delegate { row = grid.Rows.Fixed; };
 			document.PrintPage += delegate(object sender, PrintPageEventArgs e)
 			{
+				// Mono 下 DrawString 在打印和预览中位置缩放不一, 文字加入路径后再填充
+				GraphicsPath path = new GraphicsPath();
 				float height = grid.Font.GetHeight(e.Graphics) + 4;
 				float y = e.MarginBounds.Top;
-				PrintRow(e, grid, 0, y);
-				for (y += height; row < grid.Rows.Count && y + height <= e.MarginBounds.Bottom; y += height) PrintRow(e, grid, row++, y);
+				PrintRow(path, e, grid, 0, y);
+				for (y += height; row < grid.Rows.Count && y + height <= e.MarginBounds.Bottom; y += height) PrintRow(path, e, grid, row++, y);
+				e.Graphics.FillPath(Brushes.Black, path);
 				e.HasMorePages = row < grid.Rows.Count;
 			};
 			return document;
 		}
 
 		// 打印一行, 第 0 行为列标题
-		private static void PrintRow(PrintPageEventArgs e, GridInput grid, int row, float y)
+		private static void PrintRow(GraphicsPath path, PrintPageEventArgs e, GridInput grid, int row, float y)
 		{
 			ArrayList cols = new ArrayList();
 			for (int c = grid.Cols.Fixed; c < grid.Cols.Count; c++)
@@ -111,7 +115,7 @@ namespace ZENLEREX.Win.Frm
 			{
 				C1.Win.C1FlexGrid.Column col = (C1.Win.C1FlexGrid.Column)cols[i];
 				string text = row < grid.Rows.Fixed ? col.Caption : Convert.ToString(grid[row, col.Name]);
-				e.Graphics.DrawString(text, grid.Font, Brushes.Black, e.MarginBounds.Left + i * width, y);
+				path.AddString(text, grid.Font.FontFamily, (int)grid.Font.Style, grid.Font.SizeInPoints * 100 / 72, new PointF(e.MarginBounds.Left + i * width, y), StringFormat.GenericDefault);
 			}
 		}
 		#endregion

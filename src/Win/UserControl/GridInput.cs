@@ -70,7 +70,6 @@ namespace ZENLEREX.Win.UserControl
 			{
 				_Colmns = value;
 				if (value == null) return;
-				Cols.Count = Cols.Fixed;
 				Cols.Count = Cols.Fixed + value.Rows.Count;
 				for (int i = 0; i < value.Rows.Count; i++)
 				{
