@@ -6,7 +6,7 @@ EXTRA="cups printer-driver-cups-pdf" . scripts/install.sh
 # 打印机替身: CUPS 的 PDF 队列, 打印结果在 ~/PDF
 pgrep -x cupsd >/dev/null || /usr/sbin/cupsd
 for i in 1 2 3 4 5; do lpstat -r >/dev/null 2>&1 && break; sleep 1; done
-lpstat -p PDF >/dev/null 2>&1 || lpadmin -p PDF -E -v cups-pdf:/ -P /usr/share/ppd/cups-pdf/CUPS-PDF_opt.ppd 2>/dev/null
+lpstat -p PDF >/dev/null 2>&1 || lpadmin -p PDF -E -v cups-pdf:/ -P /usr/share/ppd/cups-pdf/CUPS-PDF_opt.ppd
 lpadmin -d PDF
 dotnet build src/Cwzz.csproj -v q -nologo
 cd src/bin/Debug/net48
