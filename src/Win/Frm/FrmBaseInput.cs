@@ -94,22 +94,22 @@ namespace ZENLEREX.Win.Frm
 			{
 				// Mono 下 DrawString 在打印和预览中位置缩放不一, 文字加入路径后再填充
 				GraphicsPath path = new GraphicsPath();
+				ArrayList cols = new ArrayList();
+				for (int c = grid.Cols.Fixed; c < grid.Cols.Count; c++)
+					if (grid.Cols[c].Visible) cols.Add(grid.Cols[c]);
 				float height = grid.Font.GetHeight(e.Graphics) + 4;
 				float y = e.MarginBounds.Top;
-				PrintRow(path, e, grid, 0, y);
-				for (y += height; row < grid.Rows.Count && y + height <= e.MarginBounds.Bottom; y += height) PrintRow(path, e, grid, row++, y);
+				PrintRow(path, e, grid, cols, 0, y);
+				for (y += height; row < grid.Rows.Count && y + height <= e.MarginBounds.Bottom; y += height) PrintRow(path, e, grid, cols, row++, y);
 				e.Graphics.FillPath(Brushes.Black, path);
 				e.HasMorePages = row < grid.Rows.Count;
 			};
 			return document;
 		}
 
-		// 打印一行, 第 0 行为列标题
-		private static void PrintRow(GraphicsPath path, PrintPageEventArgs e, GridInput grid, int row, float y)
+		// 打印一行的可见列, 第 0 行为列标题
+		private static void PrintRow(GraphicsPath path, PrintPageEventArgs e, GridInput grid, ArrayList cols, int row, float y)
 		{
-			ArrayList cols = new ArrayList();
-			for (int c = grid.Cols.Fixed; c < grid.Cols.Count; c++)
-				if (grid.Cols[c].Visible) cols.Add(grid.Cols[c]);
 			float width = e.MarginBounds.Width / (float)cols.Count;
 			for (int i = 0; i < cols.Count; i++)
 			{
