@@ -35,7 +35,7 @@ namespace ZENLEREX.Win.Frm
 		public void CommonlyInputInitialize(string stylesCode, int gridIndex)
 		{
 			DataSet GridStyles = new DataSet();
-			GridStyles.ReadXml(Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GridStyles"), stylesCode + ".xml"));
+			GridStyles.ReadXml(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GridStyles", stylesCode + ".xml"));
 			FindGrid(this, ref gridIndex).Colmns = GridStyles.Tables["Colmns"];
 		}
 
@@ -125,7 +125,7 @@ namespace ZENLEREX.Win.Frm
 		{
 			base.OnKeyDown(e);
 			if (e.KeyCode == Keys.F1)
-				MessageWindow.Show(File.ReadAllText(Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Help"), this.Name + ".txt")), StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
+				MessageWindow.Show(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Help", this.Name + ".txt")), StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
 		}
 	}
 }
