@@ -441,9 +441,9 @@ namespace ZENLEREX.Client.Cwzz
                 case "ExitButton":
                     // Moving to row 0 before closing changes the current row, so the usual
                     // validation and save of an edited row runs first. If that save is cancelled,
-                    // the row stays current.
+                    // the row stays current and the form stays open.
                     this.gridInputAddRow.Row=0;
-                    this.Close();
+                    if(this.gridInputAddRow.Row==0) this.Close();
 					break;
 
 				case "PrintSetButton":

@@ -158,7 +158,13 @@ namespace ZENLEREX.Client.Cwzz.Tests
 		public void ExitSavesEditedRowThenCloses()
 		{
 			Open("admin");
-			Edit(2, "AccName", "应付款");
+			// 校验不通过则留在该行, 不关闭
+			Edit(2, "AgeSortProject", true);
+			Assert.AreEqual("分析类别只能选择一个！", Message(delegate { Click("ExitButton"); }));
+			Assert.IsFalse(_Form.IsDisposed);
+			Assert.AreEqual(2, _Grid.Row);
+			_Grid[2, "AgeSortProject"] = false;
+			_Grid[2, "AccName"] = "应付款";
 			Click("ExitButton");
 			Assert.IsTrue(_Form.IsDisposed);
 			Assert.AreEqual("应付款", ServerRows().Select("AccCode = '2202'")[0]["AccName"]);
