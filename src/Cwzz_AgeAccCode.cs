@@ -404,10 +404,9 @@ namespace ZENLEREX.Client.Cwzz
         public void QueryOperation()
 		{
 			AccessDataSet sDataSet=new AccessDataSet();
-			DataSet UpdateSet=new DataSet();
 			DataSet ResultSet=new DataSet();
             
-			UpdateSet=sDataSet.CreatInDataSet(ServerQueryOperationObjectCode);
+			DataSet UpdateSet=sDataSet.CreatInDataSet(ServerQueryOperationObjectCode);
 
 			// On failure the server reports the reason in an "Exception" table, and its first
 			// row's Message is shown to the user. On success the grid binds to the
@@ -519,9 +518,8 @@ namespace ZENLEREX.Client.Cwzz
             if(this.gridInputAddRow[CurrentRow,OperationColumnID]==null)
 			{
 				AccessDataSet sDataSet=new AccessDataSet();
-				DataSet UpdateSet=new DataSet();
 				DataSet ResultSet=new DataSet();
-				UpdateSet=sDataSet.CreatInDataSet(ServerInsertOperationObjectCode);
+				DataSet UpdateSet=sDataSet.CreatInDataSet(ServerInsertOperationObjectCode);
 				UpdateSet.Tables.Add(this.gridInputAddRow.GetGridRowData(CurrentRow));
                 
 				if(StaticVariable.sZENLEREXWebService.Execute(UpdateSet,ref ResultSet))
@@ -543,9 +541,8 @@ namespace ZENLEREX.Client.Cwzz
             else
 			{
 				AccessDataSet sDataSet=new AccessDataSet();
-				DataSet UpdateSet=new DataSet();
 				DataSet ResultSet=new DataSet();
-				UpdateSet=sDataSet.CreatInDataSet(ServerUpdateOperationObjectCode);
+				DataSet UpdateSet=sDataSet.CreatInDataSet(ServerUpdateOperationObjectCode);
 				UpdateSet.Tables.Add(this.gridInputAddRow.GetGridRowData(CurrentRow));
 				if(StaticVariable.sZENLEREXWebService.Execute(UpdateSet,ref ResultSet))
 				{
@@ -576,9 +573,8 @@ namespace ZENLEREX.Client.Cwzz
 			else
 			{
 				AccessDataSet sDataSet=new AccessDataSet();
-				DataSet UpdateSet=new DataSet();
 				DataSet ResultSet=new DataSet();
-				UpdateSet=sDataSet.CreatInDataSet(ServerDelOperationObjectCode);
+				DataSet UpdateSet=sDataSet.CreatInDataSet(ServerDelOperationObjectCode);
 				
 				// The server delete is keyed by a single Name/Value pair. Name is
 				// OperationColumnID and Value is the row's ID, e.g. Name="SortID" and Value="12".
